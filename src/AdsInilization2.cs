@@ -39,5 +39,9 @@ public class AdsInilization2 : MonoBehaviour {
 	}
 	
 	void ShowAd(){
+		if(isAdsDisplayed == false){
+			AdsManager.SharedObject().ShowAdmobInterstitial(); // AdMob Intertitial
+			isAdsDisplayed= true;
+		}
 	}
 }

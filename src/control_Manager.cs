@@ -17,8 +17,8 @@ public class control_Manager : MonoBehaviour {
 	public GameObject joy;
 	public GameObject JoyRotate;
 	public GameObject joybgd;
-	public RadarSystem map;
-	public RadarSystem mp2;
+	public Radar map;
+	public Radar mp2;
 
 	public static bool fireload;
 	private Texture firebutton;
