@@ -53,8 +53,8 @@ public class JobTests
 	static void Enter(int level, bool tutorialDone = true)
 	{
 		PlayerPrefs.SetInt("DemoFinish", tutorialDone ? 1 : 0);
-		PlayerPrefs.SetInt("SecondLevel", 1);
-		PlayerPrefs.SetInt("thirdLevel", 1);
+		if (level > 1)
+			PlayerPrefs.SetInt(level == 2 ? "SecondLevel" : "thirdLevel", 1);
 		Do("click Play", "wait 0.1", "click MissionButton", "wait 0.1", "click mission" + level, "wait 0.1");
 	}
 
