@@ -61,7 +61,7 @@ public static class Program
 		tank.AddComponent<speedometer>();
 		Obj("Slider").AddComponent<Slider>().value = 1;
 		Obj("zoomScroll").AddComponent<Slider>().value = 1;
-		// Enemy i stands 155 * i away: only Enemy1 is within the radar's 200.
+		// Enemy i stands about 155 * i away: only Enemy1 is within the radar's 200.
 		for (int i = 1; i <= new[] { 0, 2, 4, 5 }[level]; i++)
 		{
 			var enemy = Obj("Enemy" + i);
