@@ -7,13 +7,18 @@ public class Radar : MonoBehaviour {
     public Transform centerObject;
     public float mapScale = 0.3f;
      /// <summary>
-     /// This is a field initializer, so Screen.width is read once when the object is created. Both
+     /// Set in Start, as the engine lets no field initializer read Screen.width. Both
      /// coordinates use the width, which places the centre near the top-right corner in GUI space.
      /// </summary>
-     Vector2 mapCenter = new Vector2(Screen.width * 0.92f, Screen.width * 0.08f);
+     Vector2 mapCenter;
 
     public string tagFilter = "enemy";
     public float maxDist = 200;
+
+    void Start()
+    {
+        mapCenter = new Vector2(Screen.width * 0.92f, Screen.width * 0.08f);
+    }
 
     void OnGUI()
     {

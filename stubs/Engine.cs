@@ -56,7 +56,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width => 1920;
+		/// <summary>As in the engine, a component's constructor and field initializers may not read the screen.</summary>
+		internal static bool building;
+		public static int width => building ? throw new InvalidOperationException("get_width is not allowed to be called from a MonoBehaviour constructor (or instance field initializer), call it in Awake or Start instead.") : 1920;
 		public static int height => 1080;
 	}
 
@@ -159,7 +161,10 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			var component = (Component)Activator.CreateInstance(type);
+			Component component;
+			Screen.building = true;
+			try { component = (Component)Activator.CreateInstance(type); }
+			finally { Screen.building = false; }
 			component.gameObject = this;
 			components.Add(component);
 			return component;
