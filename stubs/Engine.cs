@@ -56,7 +56,7 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		/// <summary>As in the engine, a component's constructor and field initializers may not read the screen.</summary>
+		/// <summary>As in the engine, a component's constructor and field initializers may not read the width.</summary>
 		internal static bool building;
 		public static int width => building ? throw new InvalidOperationException("get_width is not allowed to be called from a MonoBehaviour constructor (or instance field initializer), call it in Awake or Start instead.") : 1920;
 		public static int height => 1080;
