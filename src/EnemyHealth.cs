@@ -77,7 +77,7 @@ public class EnemyHealth : MonoBehaviour {
         }
     }
 
-    Rect getRectAngle() {
+    Rect getRectangle() {
 
         distance = Vector3.Distance(transform.position, Camera.main.transform.position);
         // 57.29578 converts radians to degrees, so angularSize is roughly the degrees the 0.5
@@ -96,7 +96,7 @@ public class EnemyHealth : MonoBehaviour {
 
 
 
-    Rect getRectAngle2()
+    Rect getZoomRectangle()
     {
 
         distance = Vector3.Distance(transform.position, zoomCamera.transform.position);
@@ -133,10 +133,10 @@ public class EnemyHealth : MonoBehaviour {
                     audio.PlayOneShot(EnemyDestroy, 10f);
                     Destroy(turret, 0.1f);
                     GameObject partical = Instantiate(DesrtyParticle, positiondestroy.transform.position, transform.rotation) as GameObject;
-                    GameObject partical2 = Instantiate(TurretDestroy, body.transform.position, transform.rotation) as GameObject;
+                    GameObject turretParticle = Instantiate(TurretDestroy, body.transform.position, transform.rotation) as GameObject;
                     
                    
-                    Destroy(partical2, 1.4f);
+                    Destroy(turretParticle, 1.4f);
                    Invoke("DelayDest", 1.2f);
                 }
             }

@@ -151,9 +151,9 @@ public class GameButtonClick : MonoBehaviour {
         // nothing.
         if (missionCash > PlayerPrefs.GetInt("HighCash"))
         {
-            int Toal = (missionCash + PlayerPrefs.GetInt("HighCash"));
-            print("Toal" + Toal);
-            PlayerPrefs.SetInt("HighCash", Toal);
+            int total = missionCash + PlayerPrefs.GetInt("HighCash");
+            print("total" + total);
+            PlayerPrefs.SetInt("HighCash", total);
         }
         // Finishing scene N unlocks the next mission flag, which MenuManager reads to show the
         // unlocked buttons. Scenes beyond 3 unlock nothing.
@@ -203,9 +203,9 @@ public class GameButtonClick : MonoBehaviour {
 
         if (missionCash > PlayerPrefs.GetInt("HighCash"))
         {
-            int Toal = (missionCash + PlayerPrefs.GetInt("HighCash"));
-            print("Toal" + Toal);
-            PlayerPrefs.SetInt("HighCash", Toal);
+            int total = missionCash + PlayerPrefs.GetInt("HighCash");
+            print("total" + total);
+            PlayerPrefs.SetInt("HighCash", total);
         }
         if (Application.loadedLevel == 1)
         {

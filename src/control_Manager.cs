@@ -73,7 +73,7 @@ public class control_Manager : MonoBehaviour {
 	public Text MissionReward;
 	public Text totalMissionReward;
 	public static int count;
-	private int misssionReawd;
+	private int levelReward;
 	public static int totalGameCash;
 	private int totalMission;
 
@@ -180,28 +180,28 @@ public class control_Manager : MonoBehaviour {
         if(gameFailed==true){
             
             // Each destroyed tank pays 200 on top of a fixed per-level reward. For example, 3
-            // tanks on level 2 give 600 + 7000 = 7600. For levels outside 1 to 4, misssionReawd
+            // tanks on level 2 give 600 + 7000 = 7600. For levels outside 1 to 4, levelReward
             // keeps whatever value it already held.
             int tankReward = count * 200;
             if (Application.loadedLevel == 1)
             {
-                misssionReawd = 5000;
+                levelReward = 5000;
             }
             if (Application.loadedLevel == 2)
             {
-                misssionReawd = 7000;
+                levelReward = 7000;
             }
             if (Application.loadedLevel == 3)
             {
-                misssionReawd = 9000;
+                levelReward = 9000;
             }
             if (Application.loadedLevel == 4)
             {
-                misssionReawd = 12000;
+                levelReward = 12000;
             }
             MissionTankReward.text = "Tank Destroy Reward : 200*" + count.ToString() + "$ =" + tankReward.ToString() + "$";
-            MissionReward.text = "Mission Reward: " + misssionReawd.ToString() + "$";
-            totalMission = tankReward + misssionReawd;
+            MissionReward.text = "Mission Reward: " + levelReward.ToString() + "$";
+            totalMission = tankReward + levelReward;
             totalMissionReward.text = "Total Reward: " + totalMission + "$";
             totalGameCash = totalMission;
             PlayerPrefs.SetInt("totalMissionCash", totalMission);
@@ -287,7 +287,7 @@ public class control_Manager : MonoBehaviour {
         {
             JoyRotate.gameObject.SetActive(false);
             // auto target
-            findCloset();
+            findClosest();
         }
         else
         {
@@ -503,7 +503,7 @@ public class control_Manager : MonoBehaviour {
                     if (DemoScript.Scrolltouch4 == true)
                     {
                         zoomScroll.SetActive(true);
-                        Invoke("ScroolCalled", 2f);
+                        Invoke("ScrollCalled", 2f);
                     }
                 }
 
@@ -556,7 +556,7 @@ public class control_Manager : MonoBehaviour {
                 {
                     if (switchBtn == false)
                     {
-                        findCloset();
+                        findClosest();
                         switchBtn = true;
                     }
                     else if (switchBtn == true)
@@ -570,7 +570,7 @@ public class control_Manager : MonoBehaviour {
         {
             if (switchBtn == false)
             {
-                findCloset();
+                findClosest();
                 switchBtn = true;
                 print ("false");
             }
@@ -582,7 +582,7 @@ public class control_Manager : MonoBehaviour {
         }
 
 	}
-	void ScroolCalled(){
+	void ScrollCalled(){
 	}
 
 	void ZoomCalled(){
@@ -626,17 +626,17 @@ public class control_Manager : MonoBehaviour {
     }
 	/// <summary>
 	/// Squared distances are compared to avoid a square root; the ordering is the same. An object
-	/// tagged "PlayerP" must exist for pT1. closest is null when no "enemy" object is found, and
+	/// tagged "PlayerP" must exist for playerTank. closest is null when no "enemy" object is found, and
 	/// closestLink is only written when one is found.
 	/// </summary>
-	void findCloset(){
+	void findClosest(){
         if (player.gameObject || player2.gameObject)
         {
             GameObject[] locators = GameObject.FindGameObjectsWithTag("enemy");
-            GameObject pT1 = GameObject.FindGameObjectWithTag("PlayerP");
+            GameObject playerTank = GameObject.FindGameObjectWithTag("PlayerP");
             closest = null;
             float distance = Mathf.Infinity;
-            Vector3 position = pT1.transform.position;
+            Vector3 position = playerTank.transform.position;
             foreach (GameObject go in locators)
             {
                 Vector3 diff = (go.transform.position - position);
