@@ -30,7 +30,7 @@ public class AdsInilization : MonoBehaviour {
 		// Only Once, Not for every scene :)
 		adsObject.Initialize();
 		
-		UnityEngine.Advertisements.Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID",true);//Unity Ads
+		Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID",true);//Unity Ads
 		
 		StartCoroutine(ShowAdWhenReady());
 	}

@@ -132,7 +132,7 @@ public class EnemyHealth : MonoBehaviour {
                     audio.pitch = 1f;
                     audio.PlayOneShot(EnemyDestroy, 10f);
                     Destroy(turret, 0.1f);
-                    GameObject partical = Instantiate(DesrtyParticle, positiondestroy.transform.position, transform.rotation) as GameObject;
+                    Instantiate(DesrtyParticle, positiondestroy.transform.position, transform.rotation);
                     GameObject turretParticle = Instantiate(TurretDestroy, body.transform.position, transform.rotation) as GameObject;
                     
                    

@@ -58,7 +58,7 @@ public class GameButtonClick : MonoBehaviour {
          // timeScale must be 1 before loading, because a paused scale would carry over into the
          // reloaded scene.
          Time.timeScale = 1;
-        loadSlider.enabled = (true);
+        loadSlider.enabled = true;
 		loadingImage.SetActive (true);
         loadingText.SetActive(true);
         loadSlider.gameObject.SetActive(true);

@@ -53,7 +53,7 @@ public class PlayerCollision : MonoBehaviour {
                     
                     audio.PlayOneShot(EnemyDestroy, 10f);
                 }
-                GameObject partical = Instantiate(DesrtyParticle, positiondestroy.transform.position, transform.rotation) as GameObject;
+                Instantiate(DesrtyParticle, positiondestroy.transform.position, transform.rotation);
         }
         }
           

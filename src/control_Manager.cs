@@ -132,8 +132,7 @@ public class control_Manager : MonoBehaviour {
 		reloadRect = new Rect(Screen.width*0.78f,Screen.height*0.70f,Screen.width*0.15f,Screen.width*0.15f);
 		// A GameObject named "Slider" with a Slider component must exist in the scene, or vSlider
 		// stays unset.
-		GameObject gameg = GameObject.Find("Slider");
-		vSlider = gameg.GetComponent<Slider>();
+		vSlider = GameObject.Find("Slider").GetComponent<Slider>();
 		//////////Zoom Button ////////////
 		zoomButton =(Texture) Resources.Load("binocular");
 		zoomRect = new Rect(Screen.width*0.7f,Screen.height*0.005f,Screen.width*0.07f,Screen.width*0.04f);
@@ -461,7 +460,7 @@ public class control_Manager : MonoBehaviour {
                 }
             }
         }
-        for (int i = 0; i < UnityEngine.Input.touchCount; i++)
+        for (int i = 0; i < Input.touchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
             Vector3 touchPos = touch.position;
@@ -544,7 +543,7 @@ public class control_Manager : MonoBehaviour {
         }
 
 
-        for (int i = 0; i < UnityEngine.Input.touchCount; i++)
+        for (int i = 0; i < Input.touchCount; i++)
         {
             
             Touch touch = Input.GetTouch(i); 
