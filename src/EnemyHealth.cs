@@ -80,9 +80,9 @@ public class EnemyHealth : MonoBehaviour {
     Rect getRectangle() {
 
         distance = Vector3.Distance(transform.position, Camera.main.transform.position);
-        // 57.29578 converts radians to degrees, so angularSize is roughly the degrees the 0.5
-        // diameter covers at this distance.
-        angularSize = (diameter / distance) * 57.29578f;
+        // Converted from radians to degrees, angularSize is roughly the degrees the 0.5 diameter
+        // covers at this distance.
+        angularSize = (diameter / distance) * Mathf.Rad2Deg;
         pixelSize = angularSize * Screen.height / Camera.main.fieldOfView;
         scrPos = Camera.main.WorldToScreenPoint(transform.position);
         // The lower bound is 80 pixels and the upper bound is the value itself, so this only
@@ -100,7 +100,7 @@ public class EnemyHealth : MonoBehaviour {
     {
 
         distance = Vector3.Distance(transform.position, zoomCamera.transform.position);
-        angularSize = (diameter / distance) * 57.29578f;
+        angularSize = (diameter / distance) * Mathf.Rad2Deg;
         pixelSize = angularSize * Screen.height / zoomCamera.fieldOfView;
         scrPos = zoomCamera.WorldToScreenPoint(transform.position);
         pixelSize = Mathf.Clamp(pixelSize, 80, pixelSize);
