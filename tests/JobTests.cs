@@ -1,5 +1,5 @@
-// One test a job of the game (../shared/JOBS.md), then the rules they rest on, all through the
-// start's level builders, its commands and the stand-ins' player loop.
+// One test a job of the game, then the rules they rest on, all through the start's level
+// builders, its commands and the stand-ins' player loop.
 using System;
 using System.Collections;
 using System.IO;
